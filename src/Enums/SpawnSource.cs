@@ -1,0 +1,7 @@
+namespace com.github.valrovia.MonsterHotkeys.Enums
+{
+    public enum SpawnSource
+    {
+        Twitch
+    }
+}
