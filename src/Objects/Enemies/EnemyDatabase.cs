@@ -23,15 +23,13 @@ namespace com.github.valrovia.MonsterHotkeys.Objects.Enemies
         }
 
         /// <summary>
-        /// Matches the display name or the enemy name, ignoring case and spaces.
+        /// Matches the display name, and so the enemy name that differs from it only in case,
+        /// ignoring case and spaces.
         /// </summary>
         public bool TryGetDataByName(string name, out EnemyData enemyData)
         {
-            static string Simplify(string value) => value.Replace(" ", "");
-
-            enemyData = Enemies.FirstOrDefault(x =>
-                Simplify(x.DisplayName).Equals(Simplify(name), StringComparison.OrdinalIgnoreCase) ||
-                Simplify(x.EnemyType.enemyName).Equals(Simplify(name), StringComparison.OrdinalIgnoreCase));
+            var simplifiedName = name.Replace(" ", "");
+            enemyData = Enemies.FirstOrDefault(x => x.DisplayName.Replace(" ", "").Equals(simplifiedName, StringComparison.OrdinalIgnoreCase));
 
             return enemyData != null;
         }
