@@ -147,15 +147,16 @@ namespace com.github.valrovia.MonsterHotkeys.Extensions
 
             Type valueType = configEntryType.GenericTypeArguments[0];
 
-            // The overload is chosen by shape: public, static, generic, with four parameters and
-            // one type argument.
+            // The overload is chosen by shape: public, static, generic, with four parameters, one
+            // type argument and a ConfigEntry<T> as the last parameter.
             MethodInfo genericMethod = typeof(ConfigFileExtensions)
                 .GetMethods(BindingFlags.Public | BindingFlags.Static)
                 .FirstOrDefault(m =>
                     m.Name == nameof(MigrateConfigEntry) &&
                     m.IsGenericMethodDefinition &&
                     m.GetParameters().Length == 4 &&
-                    m.GetGenericArguments().Length == 1
+                    m.GetGenericArguments().Length == 1 &&
+                    m.GetParameters()[3].ParameterType.GetGenericTypeDefinition() == typeof(ConfigEntry<>)
                 );
 
             if (genericMethod == null)
