@@ -17,7 +17,7 @@ namespace com.github.valrovia.MonsterHotkeys.Extensions
                 return [];
             }
 
-            var output = s.Split(separator, System.StringSplitOptions.RemoveEmptyEntries)
+            return s.Split(separator, System.StringSplitOptions.RemoveEmptyEntries)
                 .Where(x => !string.IsNullOrWhiteSpace(x))
                 .Select(x => x.Trim())
                 .Select(x => x.TryConvertTo<T>(out var result)
@@ -25,8 +25,6 @@ namespace com.github.valrovia.MonsterHotkeys.Extensions
                     : default
                 )
                 .Where(x => x != null);
-
-            return output;
         }
 
         /// <summary>

@@ -68,8 +68,7 @@ namespace com.github.valrovia.MonsterHotkeys.Extensions
                 return [];
             }
 
-            var output = EntriesProperty?.GetValue(configFile) as Dictionary<ConfigDefinition, ConfigEntryBase>;
-            return output;
+            return EntriesProperty?.GetValue(configFile) as Dictionary<ConfigDefinition, ConfigEntryBase>;
         }
 
         /// <summary>
