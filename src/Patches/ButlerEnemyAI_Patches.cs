@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Reflection.Emit;
 using HarmonyLib;
 using UnityEngine;
-using System.Linq;
 using com.github.valrovia.MonsterHotkeys.Helpers;
 using System.Runtime.CompilerServices;
 
@@ -50,7 +49,7 @@ namespace com.github.valrovia.MonsterHotkeys.Patches
                 codes.Add(code);
             }
 
-            return codes.AsEnumerable();
+            return codes;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using HarmonyLib;
@@ -30,7 +29,7 @@ namespace com.github.valrovia.MonsterHotkeys.Patches
 
             if (damagePlayerMethod == null || killPlayerMethod == null || damagePlayerWithCallerMethod == null || killPlayerWithCallerMethod == null || spawnExplosionCallerMethod == null)
             {
-                Logger.LogError($"[Landmine_Patches] Failed to find required methods for transpiler.");
+                Logger.LogError("[Landmine_Patches] Failed to find required methods for transpiler.");
                 // If any method is missing, SpawnExplosion is left entirely unpatched rather than
                 // partly rewritten.
                 return instructions;
@@ -74,7 +73,7 @@ namespace com.github.valrovia.MonsterHotkeys.Patches
                 codes.Add(code);
             }
 
-            return codes.AsEnumerable();
+            return codes;
         }
     }
 }
